@@ -1,0 +1,7 @@
+namespace ZALRONIX {
+	/// <summary>
+	/// Empty class with no members.
+	/// </summary>
+	class DataImport {
+	}
+}
