@@ -5,7 +5,7 @@ using MySql.Data.MySqlClient;
 
 namespace ZALRONIX
 {
-    static class DBMySQL
+    static partial class DBMySQL
     {
         static MySqlConnection mySQLcon = new MySqlConnection();
         static string connectionString = "Server=\"" + StaticData.mySQLdbServer + "\";Port= " + StaticData.mySQLdbServerPort + ";Database=\"" + StaticData.mySQLdbName + "\";Uid=\"" + StaticData.dbUserName + "\";Pwd=\"" + StaticData.dbUserPw + "\";SslMode=Preferred;";

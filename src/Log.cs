@@ -140,7 +140,8 @@ namespace ZALRONIX
             Log,
             Warning,
             Error,
-            Critical
+            Critical,
+            Information
 
         }
     }

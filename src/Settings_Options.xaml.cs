@@ -7,7 +7,6 @@ using System.Linq;
 using System.Data.OleDb;
 
 
-using ZALRONIX.DBaccess;
 
 
 namespace ZALRONIX
