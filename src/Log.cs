@@ -68,7 +68,7 @@ namespace ZALRONIX
             string columns = null;
             string values = null;
 
-            columns = "LogDate, LogUser, LogTextShort, LogLevelText";
+            columns = "LogDate, LogUser, LogTextShort, LogTextLong, LogTextOptional, LogLevelText";
             values = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','" + Escape(StaticData.wmsUserName) + "','" + Escape(shortText) + "','" + Escape(longText) + "','" + Escape(optionalText) + "','" + level.ToString() + "'";
 
             try
