@@ -13,10 +13,9 @@ namespace ZALRONIX {
 			}
 			catch (Exception ex) {
 				Log.Write(Log.Level.Error, ex.Message, "ACCDB Backup could not be created: " + backupFile);
+				return;
 			}
 
-			// This success entry is written even when the copy has failed, because the catch does
-			// not return.
 			string logEntry = "ACCDB Backup created: " + backupFile + " / " + DateTime.Now.ToString();
 			Log.Write(Log.Level.Application, logEntry);
 		}
@@ -34,9 +33,9 @@ namespace ZALRONIX {
 			}
 			catch (Exception ex) {
 				Log.Write(Log.Level.Error, ex.Message, "ACCDB Backup could not be created: " + backupFile);
+				return;
 			}
 
-			// Logged even if the copy above threw.
 			string logEntry = "ACCDB Backup created before updating database to V" + StaticData.RequiredDBversion.ToString() + ": " + backupFile + " / " + DateTime.Now.ToString();
 			Log.Write(Log.Level.Application, logEntry);
 		}

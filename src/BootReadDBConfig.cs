@@ -48,22 +48,20 @@ namespace ZALRONIX {
 					while ((s = sr.ReadLine()) != null) {
 						//for all database types
 						if (s.Contains("Type=")) {
-							// Split('=')[1] drops everything after a second '=', so a value
-							// containing '=' is cut short.
-							StaticData.DBType = s.Split('=')[1];
+							StaticData.DBType = s.Substring(s.IndexOf('=') + 1);
 						}
 
 						//for MySQL Server database
 						if (s.Contains("MySQLServer=")) {
-							StaticData.mySQLdbServer = s.Split('=')[1];
+							StaticData.mySQLdbServer = s.Substring(s.IndexOf('=') + 1);
 						}
 
 						if (s.Contains("MySQLServerPort=")) {
-							StaticData.mySQLdbServerPort = s.Split('=')[1];
+							StaticData.mySQLdbServerPort = s.Substring(s.IndexOf('=') + 1);
 						}
 
 						if (s.Contains("MySQLDBName=")) {
-							StaticData.mySQLdbName = s.Split('=')[1];
+							StaticData.mySQLdbName = s.Substring(s.IndexOf('=') + 1);
 						}
 						//end for MySQL Server database
 
@@ -71,7 +69,7 @@ namespace ZALRONIX {
 						//for MS ACCESS database
 
 						if (s.Contains("Path=")) {
-							StaticData.dataSourceString = s.Split('=')[1];
+							StaticData.dataSourceString = s.Substring(s.IndexOf('=') + 1);
 							string[] splittedPathString = StaticData.dataSourceString.Split('\\');
 							StaticData.accdbName = splittedPathString[splittedPathString.Length - 1];
 
@@ -84,7 +82,7 @@ namespace ZALRONIX {
 						}
 
 						if (s.Contains("ACCDBbackupLocation=")) {
-							StaticData.accdBackupPath = s.Split('=')[1];
+							StaticData.accdBackupPath = s.Substring(s.IndexOf('=') + 1);
 						}
 						//end for MS ACCESS database
 
@@ -92,11 +90,11 @@ namespace ZALRONIX {
 						//for all database types, credentials
 
 						if (s.Contains("UserName=")) {
-							DbUserName = s.Split('=')[1];
+							DbUserName = s.Substring(s.IndexOf('=') + 1);
 						}
 
 						if (s.Contains("UserPW=")) {
-							DbUserPW = s.Split('=')[1];
+							DbUserPW = s.Substring(s.IndexOf('=') + 1);
 						}
 						//end for all database types, credentials
 
@@ -115,7 +113,7 @@ namespace ZALRONIX {
 					StaticData.accdbBackupFile = StaticData.accdbName + ".bak";
 				}
 
-				if (!string.IsNullOrEmpty(DbUserName) && !string.IsNullOrWhiteSpace(DbUserPW)) {
+				if (!string.IsNullOrEmpty(DbUserName) && !string.IsNullOrWhiteSpace(DbUserName)) {
 					StaticData.dbUserName = DbUserName;
 				}
 
