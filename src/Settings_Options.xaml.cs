@@ -135,7 +135,6 @@ namespace ZALRONIX
             if (RbtSettingsDatabaseMSAccess.IsChecked == true)
             {
                 StaticData.DBType = "MSAccess";
-                return;
             }
             else if (RbtSettingsDatabaseMySQL.IsChecked == true)
             {
@@ -254,6 +253,7 @@ namespace ZALRONIX
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show(ex.ToString(), System.Reflection.MethodBase.GetCurrentMethod().ToString(), MessageBoxButton.OK, MessageBoxImage.Hand);
+                return;
             }
 
 
@@ -395,8 +395,10 @@ namespace ZALRONIX
         private void BtnSettingsDatabaseBrowseACCDBBackupLocation_Click(object sender, RoutedEventArgs e)
         {
             System.Windows.Forms.FolderBrowserDialog folderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog();
-            folderBrowserDialog.ShowDialog();
-            TxtSettingsDatabaseACCDBBackupLocation.Text = folderBrowserDialog.SelectedPath;
+            if (folderBrowserDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            {
+                TxtSettingsDatabaseACCDBBackupLocation.Text = folderBrowserDialog.SelectedPath;
+            }
         }
 
         private void WindowSettingsOptions_Loaded(object sender, RoutedEventArgs e)
