@@ -251,8 +251,8 @@ namespace ZALRONIX
             }
             if (StaticData.DBType == "MySQL")
             {
-                
-                DBMySQL.DoExecNonQ("SELECT " + selectPattern + " FROM " + tableName + " WHERE " + selectCondition);
+                mySQLcon.Open();
+                mySQLcmd.CommandText = "SELECT " + selectPattern + " FROM " + tableName + " WHERE " + selectCondition;
             }
         }
 
@@ -425,6 +425,8 @@ namespace ZALRONIX
                 {
                     MessageBox.Show(ex.Message, "Error while reading articles from DB", MessageBoxButton.OK, MessageBoxImage.Hand);
                     CloseReader();
+                    CloseCon();
+                    return;
                 }
                 while (reader.Read())
                 {
@@ -442,6 +444,8 @@ namespace ZALRONIX
                 {
                     MessageBox.Show(ex.Message, "Error while reading articles from DB", MessageBoxButton.OK, MessageBoxImage.Hand);
                     CloseReader();
+                    CloseCon();
+                    return;
                 }
                 while (mySQLreader.Read())
                 {
@@ -557,6 +561,7 @@ namespace ZALRONIX
                             logExFulltext = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.ToString();
                             Log.Write(Log.Level.Error, logExMessage, logExFulltext);
                             MessageBox.Show(ex.Message, "Error GenerateActiveArticlesList", MessageBoxButton.OK, MessageBoxImage.Hand);
+                            return;
                         }
 
                     }
@@ -728,6 +733,7 @@ namespace ZALRONIX
                             {
                                 stockPlace = (String)reader["ArticleStockPlace"];
                             }
+                            else { stockPlace = String.Empty; }
                             amount = (int)reader["ArticleAmountInStock"];
                             if ((reader["ArticleModifiedOnDateTime"] != System.DBNull.Value) && (reader["ArticleModifiedBy"] != System.DBNull.Value))
                             {
@@ -824,6 +830,7 @@ namespace ZALRONIX
                             {
                                 stockPlace = (String)mySQLreader["ArticleStockPlace"];
                             }
+                            else { stockPlace = String.Empty; }
                             if (mySQLreader["ArticleAmountInStock"] == System.DBNull.Value)
                             {
                                 amount = 0;
@@ -941,7 +948,7 @@ namespace ZALRONIX
                 {
                     MessageBox.Show(ex.Message + "\n" + ex.ToString(), "Error GenerateAllARticlesList()", MessageBoxButton.OK, MessageBoxImage.Hand);
                     Log.Write(Log.Level.Error, ex.Message, ex.ToString());
-
+                    return;
                 }
                 while (reader.Read())
                 {
@@ -1044,6 +1051,7 @@ namespace ZALRONIX
                 {
                     MessageBox.Show(ex.Message, "Error GenerateAllARticlesList()", MessageBoxButton.OK, MessageBoxImage.Hand);
                     Log.Write(Log.Level.Error, ex.Message, ex.ToString());
+                    return;
                 }
                 while (mySQLreader.Read())
                 {

@@ -38,6 +38,8 @@ namespace ZALRONIX
                         catch (Exception ex)
                         {
                             MessageBox.Show(ex.ToString(), MethodBase.GetCurrentMethod().ToString());
+                            MainWindow.gotError = true;
+                            return;
                         }
                     }
                 }

@@ -128,7 +128,7 @@ namespace ZALRONIX
                     }
                 }
                 DB.CloseCon();
-                Log.Write(Log.Level.Application, "Database updated from V" + StaticData.ActualDBversion.ToString("##0.0##", CultureInfo.CreateSpecificCulture("en-US")) + " to V" + StaticData.RequiredDBversion.ToString("##0.0##", CultureInfo.CreateSpecificCulture("en-US")));
+                Log.Write(Log.Level.Application, "Database updated from V" + StaticData.ActualDBversion.ToString("##0.0##", CultureInfo.CreateSpecificCulture("en-US")) + " to V1.1");
                 StaticData.ActualDBversion = 1.1;
             }
 
@@ -181,6 +181,7 @@ namespace ZALRONIX
                 if (StaticData.DBType == "MySQL")
                 {
                     DBMySQL.DoExecNonQ(updateString);
+                    if (MainWindow.gotError) return false;
                 }
                 return true;
             }
@@ -235,7 +236,7 @@ namespace ZALRONIX
             catch(System.Exception ex)
             {
                 MessageBox.Show(ex.Message + "\nPlease contact the support!", MethodBase.GetCurrentMethod().ToString(), MessageBoxButton.OK, MessageBoxImage.Hand);
-                Application.Current.Shutdown();
+                Application.Current.Dispatcher.Invoke(Application.Current.Shutdown);
                 return false;
             }
 

@@ -16,12 +16,9 @@ namespace ZALRONIX
             LblActV.Content += StaticData.ActualDBversion.ToString();
             LblReqV.Content += StaticData.RequiredDBversion.ToString();
 
-            //Run the DB update in another thread
-            Thread DBUpdateThread = new Thread(new ThreadStart(DBUpdate.CheckRequiredFields));
+            //Run the DB update in another thread, after waiting 5 seconds there to give the user time to read
+            Thread DBUpdateThread = new Thread(() => { Thread.Sleep(5000); DBUpdate.CheckRequiredFields(); });
             DBUpdateThread.Start();
-
-            //Wait for 5 seconds to give the user time to read
-            Thread.Sleep(5000);
         }
 
         private void BtnCloseUpdateWindow_Click(object sender, RoutedEventArgs e)

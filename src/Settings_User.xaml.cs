@@ -139,6 +139,7 @@ namespace ZALRONIX
                 {
                     DB.DataInsert("Users", "UserName, UserPW, RoleName, UserIsActive", "'" + EscapeSql(newUser.UserName) + "', '" + EscapeSql(newUser.Password) + "', '" + EscapeSql(newUser.UserRole) + "', 'yes'");
                     DB.CloseCon();
+                    if (MainWindow.gotError) return;
                     Log.Write(Log.Level.Log, "User " + newUser.UserName + " created successfully!");
                     MessageBox.Show("New user " + newUser.UserName + " created successfully.", "User created.", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
