@@ -23,7 +23,8 @@ CREATE TABLE Users (
     UserIsActive VARCHAR(3) NOT NULL DEFAULT 'yes'
 );
 
-INSERT INTO Users (UserName, UserPW, RoleName, UserIsActive) VALUES ('wmsadmin', 'wmsadmin', 'Admin', 'yes');
+-- UserPW holds the salted hash of the password wmsadmin (Crypto.HashPassword).
+INSERT INTO Users (UserName, UserPW, RoleName, UserIsActive) VALUES ('wmsadmin', 'PBKDF2$cASiaWatog/qb+OAOgttwQ==$/wEo0h8RRmXliRrQUl9X+GCxkHdU9nW7ZMyyjTB4t9M=', 'Admin', 'yes');
 
 CREATE TABLE Article (
     ArticleDBID BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,

@@ -73,5 +73,27 @@ namespace ZALRONIX {
 			}
 			return plaintext;
 		}
+
+		/// <summary>
+		/// Salted PBKDF2 hash of a password, stored as "PBKDF2$salt$hash" in Base64.
+		/// </summary>
+		internal static string HashPassword(string password) {
+			byte[] salt = RandomNumberGenerator.GetBytes(16);
+			byte[] hash = Rfc2898DeriveBytes.Pbkdf2(password, salt, 100000, HashAlgorithmName.SHA256, 32);
+			return "PBKDF2$" + Convert.ToBase64String(salt) + "$" + Convert.ToBase64String(hash);
+		}
+
+		/// <summary>
+		/// Checks a password against its stored hash. A stored value that is no such hash is a
+		/// password saved as plain text before passwords were hashed.
+		/// </summary>
+		internal static bool VerifyPassword(string password, string stored) {
+			string[] parts = (stored ?? string.Empty).Split('$');
+			if (parts.Length != 3 || parts[0] != "PBKDF2") {
+				return password == stored;
+			}
+			byte[] hash = Rfc2898DeriveBytes.Pbkdf2(password, Convert.FromBase64String(parts[1]), 100000, HashAlgorithmName.SHA256, 32);
+			return CryptographicOperations.FixedTimeEquals(hash, Convert.FromBase64String(parts[2]));
+		}
 	}
 }

@@ -16,6 +16,7 @@ namespace ZALRONIX
     public partial class Login : Window
     {
         int         pwCount;
+        Dictionary<string, int> pwCounts = new Dictionary<string, int>();  // wrong passwords per user name
         bool        userFound;
         bool        pwMatch;
         public static bool updInProg = false;
@@ -45,7 +46,7 @@ namespace ZALRONIX
                         }
                     }
 
-                    if (PwdUserPassword.Password == row.Value)
+                    if (Crypto.VerifyPassword(PwdUserPassword.Password, row.Value))
                     {
                         pwMatch = true;
                     }
@@ -56,6 +57,7 @@ namespace ZALRONIX
                             MessageBox.Show("Wrong password.\nPlease try again.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                         }
                         pwCount++;
+                        pwCounts[row.Key] = pwCount;
                         pwMatch = false;
                         PwdUserPassword.Clear();
                     }
@@ -102,7 +104,8 @@ namespace ZALRONIX
 
         private void TxtUserName_TextChanged(object sender, TextChangedEventArgs e)
         {
-            pwCount = 0;
+            pwCount = pwCounts.GetValueOrDefault(TxtUserName.Text);
+            userFound = false;
             DB.UserLogin.Clear();
             DB.GetUserData();
         }

@@ -118,6 +118,11 @@ namespace ZALRONIX
                 MessageBox.Show("Please select a role for the new user!", "Role missing!", MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
+            else if (!UserAction.CanGiveRole(StaticData.wmsUserRole, CmbRolesList2.SelectedItem.ToString()))
+            {
+                MessageBox.Show("You can't give a role above your own!", "Role not allowed", MessageBoxButton.OK, MessageBoxImage.Error);
+                return false;
+            }
             else
                 return true;
         }
@@ -137,7 +142,7 @@ namespace ZALRONIX
                 // neuen Datensatz in Tabelle Users einfügen
                 try
                 {
-                    DB.DataInsert("Users", "UserName, UserPW, RoleName, UserIsActive", "'" + EscapeSql(newUser.UserName) + "', '" + EscapeSql(newUser.Password) + "', '" + EscapeSql(newUser.UserRole) + "', 'yes'");
+                    DB.DataInsert("Users", "UserName, UserPW, RoleName, UserIsActive", "'" + EscapeSql(newUser.UserName) + "', '" + EscapeSql(Crypto.HashPassword(newUser.Password)) + "', '" + EscapeSql(newUser.UserRole) + "', 'yes'");
                     DB.CloseCon();
                     if (MainWindow.gotError) return;
                     Log.Write(Log.Level.Log, "User " + newUser.UserName + " created successfully!");
@@ -167,6 +172,11 @@ namespace ZALRONIX
                 selectedUserName = CmbUserList.SelectedItem.ToString();
                 this.formerSelectedUser = selectedUserName;
                 selectedUserRole = CmbRolesList.SelectedItem.ToString();
+                if (!UserAction.CanGiveRole(StaticData.wmsUserRole, selectedUserRole))
+                {
+                    MessageBox.Show("You can't give a role above your own!", "Role not allowed", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
                 //SQL-Abfrage zum Ändern der Rolle des Benutzers
                 try
                 {
@@ -397,6 +407,11 @@ namespace ZALRONIX
             {
                 this.formerSelectedUser = this.userName;
                 this.userName = this.CmbUserChangePWList.SelectedItem.ToString();
+                if (!UserAction.CanChangePW(StaticData.wmsUserName, StaticData.wmsUserRole, this.userName))
+                {
+                    MessageBox.Show("You can't change the password of user '" + this.userName + "'!", "Password Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    return;
+                }
                 this.newPW = PwdChangeUserPassword.Password.ToString();
                 this.newPWconfirmed = PwdChangeUserPasswordConfirm.Password.ToString();
                 if (this.CheckPasswordsAreWithoutTypos() == false)
@@ -409,7 +424,7 @@ namespace ZALRONIX
                 }
                 try
                 {
-                    DB.DataUpdate("Users", "UserPW = '" + EscapeSql(this.newPW) + "'", "UserName = '" + EscapeSql(this.userName) + "'");
+                    DB.DataUpdate("Users", "UserPW = '" + EscapeSql(Crypto.HashPassword(this.newPW)) + "'", "UserName = '" + EscapeSql(this.userName) + "'");
                     DB.CloseCon();
                     this.logText = "Password of user " + this.userName + " changed by " + StaticData.wmsUserName;
                     Log.Write(Log.Level.Log, this.logText);

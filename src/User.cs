@@ -38,6 +38,7 @@ namespace ZALRONIX
         public static User loadedUser;
         internal static Dictionary<int, string> shortUserList = new Dictionary<int, string>();
         internal static Dictionary<int, string> rolesList = new Dictionary<int, string>(); //load all user-roles
+        static List<string> higherRoles = new List<string> { "SuperUser", "Admin" }; //roles above an ordinary user, in rising order
 
 
         public static void GetAllUsers()
@@ -100,6 +101,27 @@ namespace ZALRONIX
             }
             DB.CloseReader();
             DB.CloseCon();
+        }
+
+        /// <summary>
+        /// A user can give a role up to his own role, not above it
+        /// </summary>
+        public static bool CanGiveRole(string ownRole, string role)
+        {
+            return higherRoles.IndexOf(role) <= higherRoles.IndexOf(ownRole);
+        }
+
+        /// <summary>
+        /// A user can change his own password and those of users with a lower role, an admin all passwords
+        /// </summary>
+        public static bool CanChangePW(string ownName, string ownRole, string userName)
+        {
+            if (userName == ownName || ownRole == "Admin") return true;
+            foreach (var user in UserList)
+            {
+                if (user.Value.UserName == userName) return higherRoles.IndexOf(user.Value.UserRole) < higherRoles.IndexOf(ownRole);
+            }
+            return false;
         }
     }
 }

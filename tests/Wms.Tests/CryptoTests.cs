@@ -27,5 +27,24 @@ namespace ZALRONIX.Tests
             Assert.Equal("plainText", Assert.Throws<ArgumentNullException>(() => Crypto.Encrypt(string.Empty, key, iv)).ParamName);
             Assert.Equal("cipherText", Assert.Throws<ArgumentNullException>(() => Crypto.Decrypt(new byte[0], key, iv)).ParamName);
         }
+
+        [Fact]
+        public void PasswordsAreStoredAsSaltedHashesThatOnlyTheRightPasswordMatches()
+        {
+            string stored = Crypto.HashPassword("wmsadmin");
+
+            Assert.DoesNotContain("wmsadmin", stored);
+            Assert.NotEqual(stored, Crypto.HashPassword("wmsadmin"));
+            Assert.True(Crypto.VerifyPassword("wmsadmin", stored));
+            Assert.False(Crypto.VerifyPassword("wmsadmiN", stored));
+            Assert.False(Crypto.VerifyPassword(stored, stored));
+        }
+
+        [Fact]
+        public void PasswordsStoredAsPlainTextBeforeStillMatch()
+        {
+            Assert.True(Crypto.VerifyPassword("wmsadmin", "wmsadmin"));
+            Assert.False(Crypto.VerifyPassword("wrong", "wmsadmin"));
+        }
     }
 }
