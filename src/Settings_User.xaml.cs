@@ -123,6 +123,11 @@ namespace ZALRONIX
                 MessageBox.Show("You can't give a role above your own!", "Role not allowed", MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
+            else if (CmbUserList.Items.Contains(TxtNewUserName.Text))
+            {
+                MessageBox.Show("User " + TxtNewUserName.Text + " exists already!\nPlease choose another name!", "Username error", MessageBoxButton.OK, MessageBoxImage.Error);
+                return false;
+            }
             else
                 return true;
         }
