@@ -79,7 +79,7 @@ namespace ZALRONIX {
 		/// </summary>
 		internal static string HashPassword(string password) {
 			byte[] salt = RandomNumberGenerator.GetBytes(16);
-			byte[] hash = Rfc2898DeriveBytes.Pbkdf2(password, salt, 100000, HashAlgorithmName.SHA256, 32);
+			byte[] hash = Pbkdf2(password, salt);
 			return "PBKDF2$" + Convert.ToBase64String(salt) + "$" + Convert.ToBase64String(hash);
 		}
 
@@ -92,8 +92,12 @@ namespace ZALRONIX {
 			if (parts.Length != 3 || parts[0] != "PBKDF2") {
 				return password == stored;
 			}
-			byte[] hash = Rfc2898DeriveBytes.Pbkdf2(password, Convert.FromBase64String(parts[1]), 100000, HashAlgorithmName.SHA256, 32);
+			byte[] hash = Pbkdf2(password, Convert.FromBase64String(parts[1]));
 			return CryptographicOperations.FixedTimeEquals(hash, Convert.FromBase64String(parts[2]));
+		}
+
+		static byte[] Pbkdf2(string password, byte[] salt) {
+			return Rfc2898DeriveBytes.Pbkdf2(password, salt, 100000, HashAlgorithmName.SHA256, 32);
 		}
 	}
 }
