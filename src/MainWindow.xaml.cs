@@ -53,7 +53,7 @@ namespace ZALRONIX
 
         private void MenuAbout_Click(object sender, RoutedEventArgs e)
         {
-            new Window1 { Owner = this }.ShowDialog();
+            new About { Owner = this }.ShowDialog();
         }
 
         private void MainWindow_Closing(object sender, CancelEventArgs e)

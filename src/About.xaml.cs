@@ -1,12 +1,12 @@
 using System.Windows;
 
 namespace ZALRONIX {
-	public partial class Window1 : Window {
+	public partial class About : Window {
 		/// <summary>
 		/// About window: fills the version label and the licence and credit text in code, so
 		/// changing this text means editing here rather than in the XAML.
 		/// </summary>
-		public Window1() {
+		public About() {
 			InitializeComponent();
 
 			// The version number comes from StaticData at run time, but the update date is fixed
