@@ -13,7 +13,7 @@ namespace ZALRONIX
         public StockLocation()
         {
         }
-        public long SockLocationID
+        public long StockLocationID
         {
             get { return this.slID; }
             set { this.slID = value; }
