@@ -38,7 +38,6 @@ namespace ZALRONIX
         // Helper Variables to fetch Data from Database
         private static long dbnr;
         private static long number;
-        private static int dataCount = 0;
         private static String isactive;
         private static String name;
         private static String description;
@@ -114,7 +113,7 @@ namespace ZALRONIX
             }
             catch (Exception ex)
             {
-                MessageBox.Show((MethodBase.GetCurrentMethod()?.ToString()) + ": " + ex.Message, "Error TableRead", MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show(MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message, "Error TableRead", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
 
@@ -136,7 +135,7 @@ namespace ZALRONIX
             }
             catch (Exception ex)
             {
-                MessageBox.Show((MethodBase.GetCurrentMethod()?.ToString()) + ": " + ex.Message, "Error TableRead", MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show(MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message, "Error TableRead", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
 
@@ -266,8 +265,7 @@ namespace ZALRONIX
                 {
                     con.Open();
                     cmd.CommandText = "INSERT INTO " + tableName + " (" + tableFields + ") VALUES (" + tableValues + ")";
-                    dataCount = cmd.ExecuteNonQuery();
-                    dataCount = 0;
+                    cmd.ExecuteNonQuery();
                     MainWindow.gotError=false;
                     
                 }
@@ -300,8 +298,7 @@ namespace ZALRONIX
             {
                 con.Open();
                 cmd.CommandText = "UPDATE " + tableName + " SET " + updateValues + " WHERE " + updateCondition;
-                dataCount = cmd.ExecuteNonQuery();
-                dataCount = 0;
+                cmd.ExecuteNonQuery();
             }
 
             if (StaticData.DBType == "MySQL")
@@ -321,8 +318,7 @@ namespace ZALRONIX
             {
                 con.Open();
                 cmd.CommandText = "DELETE FROM " + tableName + " WHERE " + delCondition;
-                dataCount = cmd.ExecuteNonQuery();
-                dataCount = 0;
+                cmd.ExecuteNonQuery();
             }
 
             if (StaticData.DBType == "MySQL")
@@ -557,7 +553,7 @@ namespace ZALRONIX
                         // catch exceptions beyond Read()
                         catch (Exception ex)
                         {
-                            logExMessage = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message.ToString();
+                            logExMessage = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message;
                             logExFulltext = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.ToString();
                             Log.Write(Log.Level.Error, logExMessage, logExFulltext);
                             MessageBox.Show(ex.Message, "Error GenerateActiveArticlesList", MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -685,7 +681,7 @@ namespace ZALRONIX
                         // catch exceptions beyond Read()
                         catch (Exception ex)
                         {
-                            logExMessage = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message.ToString();
+                            logExMessage = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message;
                             logExFulltext = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.ToString();
                             Log.Write(Log.Level.Error, logExMessage, logExFulltext);
                             MessageBox.Show(ex.Message, "Error GenerateActiveArticlesList", MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -797,7 +793,7 @@ namespace ZALRONIX
                         // catch exceptions beyond Read()
                         catch (Exception ex)
                         {
-                            logExMessage = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message.ToString();
+                            logExMessage = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message;
                             logExFulltext = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.ToString();
                             MessageBox.Show(MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message, "Error GenerateInactiveArticleList", MessageBoxButton.OK, MessageBoxImage.Hand);
                         }
@@ -909,7 +905,7 @@ namespace ZALRONIX
                         // catch exceptions beyond Read()
                         catch (Exception ex)
                         {
-                            logExMessage = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message.ToString();
+                            logExMessage = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message;
                             logExFulltext = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.ToString();
                             MessageBox.Show(MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message, "Error GenerateInactiveArticleList", MessageBoxButton.OK, MessageBoxImage.Hand);
                         }
@@ -1034,7 +1030,7 @@ namespace ZALRONIX
                     // catch exception beyond Read()
                     catch (Exception ex)
                     {
-                        logExMessage = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message.ToString();
+                        logExMessage = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message;
                         logExFulltext = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.ToString();
                         MessageBox.Show(ex.Message + "\n" + ex.ToString(), "Error GenerateAllArticlesList", MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
@@ -1152,7 +1148,7 @@ namespace ZALRONIX
                     // catch exception beyond Read()
                     catch (Exception ex)
                     {
-                        logExMessage = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message.ToString();
+                        logExMessage = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message;
                         logExFulltext = MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.ToString();
                         MessageBox.Show(ex.Message, "Error GenerateAllArticlesList", MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
@@ -1198,8 +1194,8 @@ namespace ZALRONIX
             }
             catch (Exception ex)
             {
-                logExMessage = ex.Message.ToString();
-                logExFulltext = (ex.ToString());
+                logExMessage = ex.Message;
+                logExFulltext = ex.ToString();
                 MessageBox.Show(ex.Message, "Error FillGrid", MessageBoxButton.OK, MessageBoxImage.Hand);
 
             }
@@ -1236,8 +1232,8 @@ namespace ZALRONIX
             }
             catch (Exception ex)
             {
-                logExMessage = ex.Message.ToString();
-                logExFulltext = (ex.ToString());
+                logExMessage = ex.Message;
+                logExFulltext = ex.ToString();
                 MessageBox.Show(ex.Message, "Error FillGrid", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
             CloseReader();
@@ -1273,8 +1269,8 @@ namespace ZALRONIX
             }
             catch (Exception ex)
             {
-                logExMessage = ex.Message.ToString();
-                logExFulltext = (ex.ToString());
+                logExMessage = ex.Message;
+                logExFulltext = ex.ToString();
                 MessageBox.Show(ex.Message, "Error FillGrid", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
             CloseReader();
@@ -1310,8 +1306,8 @@ namespace ZALRONIX
             }
             catch (Exception ex)
             {
-                logExMessage = ex.Message.ToString();
-                logExFulltext = (ex.ToString());
+                logExMessage = ex.Message;
+                logExFulltext = ex.ToString();
                 MessageBox.Show(ex.Message, "Error FillGrid", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
             CloseReader();
@@ -1349,8 +1345,8 @@ namespace ZALRONIX
             }
             catch (Exception ex)
             {
-                logExMessage = ex.Message.ToString();
-                logExFulltext = (ex.ToString());
+                logExMessage = ex.Message;
+                logExFulltext = ex.ToString();
                 MessageBox.Show(ex.Message, "Error GenerateLogViewGrid", MessageBoxButton.OK, MessageBoxImage.Hand);
 
             }
@@ -1386,8 +1382,8 @@ namespace ZALRONIX
             }
             catch (Exception ex)
             {
-                logExMessage = ex.Message.ToString();
-                logExFulltext = (ex.ToString());
+                logExMessage = ex.Message;
+                logExFulltext = ex.ToString();
                 MessageBox.Show(ex.Message, "Error GenerateLogViewGrid", MessageBoxButton.OK, MessageBoxImage.Hand);
 
             }
@@ -1444,7 +1440,7 @@ namespace ZALRONIX
             catch (Exception ex)
             {
 
-                MessageBox.Show((MethodBase.GetCurrentMethod()?.ToString()) + ": " + ex.Message, "Error while connecting to database", MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show(MethodBase.GetCurrentMethod()?.ToString() + ": " + ex.Message, "Error while connecting to database", MessageBoxButton.OK, MessageBoxImage.Hand);
                 Application.Current.Shutdown();
             }
             CloseReader();

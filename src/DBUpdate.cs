@@ -122,9 +122,9 @@ namespace ZALRONIX
 
                 foreach (string item in sqlUpdateStrings)
                 {
-                    if (!DoUpdate(item.ToString()))
+                    if (!DoUpdate(item))
                     {
-                        MessageBox.Show("Database Update failed during\n" + item.ToString(), MethodBase.GetCurrentMethod().ToString(), MessageBoxButton.OK, MessageBoxImage.Hand);
+                        MessageBox.Show("Database Update failed during\n" + item, MethodBase.GetCurrentMethod().ToString(), MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
                 }
                 DB.CloseCon();
@@ -155,9 +155,9 @@ namespace ZALRONIX
 
                 foreach (string item in sqlUpdateStrings)
                 {
-                    if (!DoUpdate(item.ToString()))
+                    if (!DoUpdate(item))
                     {
-                        MessageBox.Show("Database Update failed during\n" + item.ToString(), MethodBase.GetCurrentMethod().ToString(), MessageBoxButton.OK, MessageBoxImage.Hand);
+                        MessageBox.Show("Database Update failed during\n" + item, MethodBase.GetCurrentMethod().ToString(), MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
                 }
                 DB.CloseCon();
@@ -207,7 +207,7 @@ namespace ZALRONIX
                     {
                         foreach (KeyValuePair<string, string> item in reqColumns)
                         {
-                            if (DB.reader.GetName(i).ToString() == item.Key.ToString())
+                            if (DB.reader.GetName(i) == item.Key)
                             {
                                 reqColumns.Remove(item.Key);
                                 break;
@@ -224,7 +224,7 @@ namespace ZALRONIX
                     {
                         foreach (KeyValuePair<string, string> item in reqColumns)
                         {
-                            if (DB.mySQLreader.GetName(i).ToString() == item.Key.ToString())
+                            if (DB.mySQLreader.GetName(i) == item.Key)
                             {
                                 reqColumns.Remove(item.Key);
                                 break;
@@ -251,8 +251,8 @@ namespace ZALRONIX
             {
                 foreach (KeyValuePair<string, string> item in reqColumns)
                 {
-                    if (string.IsNullOrEmpty(reqString)) { reqString = item.Key.ToString() + item.Value.ToString(); }
-                    else { reqString = reqString + ", " + item.Key.ToString() + item.Value.ToString(); }
+                    if (string.IsNullOrEmpty(reqString)) { reqString = item.Key + item.Value; }
+                    else { reqString = reqString + ", " + item.Key + item.Value; }
                 }
             }
             catch (System.Exception ex)

@@ -35,7 +35,7 @@ namespace ZALRONIX
                 if(this.TxtUserName.Text == row.Key && pwCount < 3)
                 {
                     userFound = true;
-                    StaticData.wmsUserName = row.Key.ToString();
+                    StaticData.wmsUserName = row.Key;
 
                     UserAction.GetAllUsers();
                     foreach(KeyValuePair<int,User> user in UserAction.UserList)

@@ -69,9 +69,9 @@ namespace ZALRONIX
                         this.BtnDeleteUser.IsEnabled = true;
                         this.BtnSetUserRole.IsEnabled = true;
                     }
-                    this.US_SelectedUserName.Content = "Selected User: " + user.Value.UserName.ToString();
-                    this.US_SelectedUserRole.Content = "Current Role: " + user.Value.UserRole.ToString();
-                    this.US_SelectedUserActive.Content = "User is active: " + user.Value.UserIsActive.ToString();   
+                    this.US_SelectedUserName.Content = "Selected User: " + user.Value.UserName;
+                    this.US_SelectedUserRole.Content = "Current Role: " + user.Value.UserRole;
+                    this.US_SelectedUserActive.Content = "User is active: " + user.Value.UserIsActive;   
                 }
             }
         }
@@ -155,9 +155,9 @@ namespace ZALRONIX
                 }
                 catch (Exception ex)
                 {
-                    logText = (MethodBase.GetCurrentMethod()).ToString() + ": " + ex.Message;
+                    logText = MethodBase.GetCurrentMethod().ToString() + ": " + ex.Message;
                     logLongMessage = ex.ToString();
-                    MessageBox.Show((MethodBase.GetCurrentMethod()).ToString() + ": " + ex.Message + "\nDetails see log!", "Error creating User", MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show(MethodBase.GetCurrentMethod().ToString() + ": " + ex.Message + "\nDetails see log!", "Error creating User", MessageBoxButton.OK, MessageBoxImage.Error);
                     DB.CloseCon();
                     Log.Write(Log.Level.Error, logText, logLongMessage);
                 }
@@ -193,7 +193,7 @@ namespace ZALRONIX
                 }
                 catch (Exception ex)
                 {
-                    logText = (MethodBase.GetCurrentMethod()).ToString() + ": " + ex.Message;
+                    logText = MethodBase.GetCurrentMethod().ToString() + ": " + ex.Message;
                     logLongMessage = ex.ToString();
                     MessageBox.Show(ex.Message + "\nDetails see log!", "Error while changing Role", MessageBoxButton.OK, MessageBoxImage.Error);
                     DB.CloseCon();
@@ -218,10 +218,8 @@ namespace ZALRONIX
             // Userlist und Rolelist in Comboboxen einlesen
             foreach (var user in UserAction.UserList)
             {
-                {
-                    this.CmbUserList.Items.Add(user.Value.UserName);
-                    CmbUserChangePWList.Items.Add(user.Value.UserName);
-                }
+                this.CmbUserList.Items.Add(user.Value.UserName);
+                CmbUserChangePWList.Items.Add(user.Value.UserName);
             }
             foreach (var role in UserAction.rolesList)
             {
@@ -250,7 +248,7 @@ namespace ZALRONIX
                     }
                     catch (Exception ex)
                     {
-                        logText = (MethodBase.GetCurrentMethod()).ToString() + ": " + ex.Message;
+                        logText = MethodBase.GetCurrentMethod().ToString() + ": " + ex.Message;
                         logLongMessage = ex.ToString();
                         MessageBox.Show(logText, "Error while deactivating user", MessageBoxButton.OK, MessageBoxImage.Error);
                         Log.Write(Log.Level.Error, logText, logLongMessage);
@@ -284,7 +282,7 @@ namespace ZALRONIX
                     }
                     catch (Exception ex)
                     {
-                        logText = (MethodBase.GetCurrentMethod()).ToString() + ": " + ex.Message;
+                        logText = MethodBase.GetCurrentMethod().ToString() + ": " + ex.Message;
                         logLongMessage = ex.ToString();
                         MessageBox.Show(logText, "Error while activating user", MessageBoxButton.OK, MessageBoxImage.Error);
                         Log.Write(Log.Level.Error, logText, logLongMessage);
@@ -318,7 +316,7 @@ namespace ZALRONIX
                     }
                     catch (Exception ex)
                     {
-                        logText = (MethodBase.GetCurrentMethod()).ToString() + ": " + ex.Message;
+                        logText = MethodBase.GetCurrentMethod().ToString() + ": " + ex.Message;
                         logLongMessage = ex.ToString();
                         MessageBox.Show(logText, "Error while deleting user", MessageBoxButton.OK, MessageBoxImage.Error);
                         Log.Write(Log.Level.Error, logText, logLongMessage);
@@ -417,8 +415,8 @@ namespace ZALRONIX
                     MessageBox.Show("You can't change the password of user '" + this.userName + "'!", "Password Error", MessageBoxButton.OK, MessageBoxImage.Warning);
                     return;
                 }
-                this.newPW = PwdChangeUserPassword.Password.ToString();
-                this.newPWconfirmed = PwdChangeUserPasswordConfirm.Password.ToString();
+                this.newPW = PwdChangeUserPassword.Password;
+                this.newPWconfirmed = PwdChangeUserPasswordConfirm.Password;
                 if (this.CheckPasswordsAreWithoutTypos() == false)
                 {
                     MessageBox.Show("Passwords don't match!", "Password Error", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -437,7 +435,7 @@ namespace ZALRONIX
                 }
                 catch (Exception ex)
                 {
-                    this.logText = (MethodBase.GetCurrentMethod()).ToString() + ": " + ex.Message;
+                    this.logText = MethodBase.GetCurrentMethod().ToString() + ": " + ex.Message;
                     this.logLongMessage = ex.ToString();
                     MessageBox.Show(ex.Message + "\nDetails see log!", "Error while changing Password", MessageBoxButton.OK, MessageBoxImage.Error);
                     DB.CloseCon();
