@@ -4,9 +4,9 @@ using System.IO;
 namespace ZALRONIX {
 	static class BackupACCDB {
 		internal static void CreateCopy() {
-			// The empty verbatim string adds nothing; the path is the backup folder, a backslash,
-			// then the backup file name, which is overwritten on each backup.
-			string backupFile = StaticData.accdBackupPath + @"" + @"\" + StaticData.accdbBackupFile;
+			// The path is the backup folder, a backslash, then the backup file name, which is
+			// overwritten on each backup.
+			string backupFile = StaticData.accdBackupPath + @"\" + StaticData.accdbBackupFile;
 
 			try {
 				File.Copy(StaticData.dataSourceString, backupFile, true);
@@ -24,7 +24,7 @@ namespace ZALRONIX {
 			// The timestamp is built from several separate DateTime.Now reads, so a second
 			// boundary between reads can mix two times. Example:
 			// Backup_during_update_2021-03-05_141502.accdb.
-			string backupFile = StaticData.accdBackupPath + @"" + @"\" + "Backup_during_update_" +
+			string backupFile = StaticData.accdBackupPath + @"\" + "Backup_during_update_" +
 				DateTime.Now.Year.ToString() + "-" + DateTime.Now.Month.ToString("d2") + "-" + DateTime.Now.Day.ToString("d2") + "_" +
 				DateTime.Now.Hour.ToString("d2") + DateTime.Now.Minute.ToString("d2") + DateTime.Now.Second.ToString("d2") + ".accdb";
 

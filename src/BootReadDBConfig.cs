@@ -24,8 +24,6 @@ namespace ZALRONIX {
 		static string dbUserName = string.Empty;
 		static string dbUserPW = string.Empty;
 
-		static string tempString = string.Empty;
-
 		public static void GetData() {
 			try {
 				// Shutdown only requests an exit, so the code after GetData still runs with

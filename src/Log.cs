@@ -13,11 +13,8 @@ namespace ZALRONIX
         /// <param name="shortLogText"></param>
         public static bool Write(Level level, string shortLogText)
         {
-            string columns =    null;
-            string values =     null;
-
-            columns = "LogDate, LogUser, LogTextShort, LogLevelText";
-            values = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','" + Escape(StaticData.wmsUserName) + "','" + Escape(shortLogText) + "','" + level.ToString() + "'";
+            string columns = "LogDate, LogUser, LogTextShort, LogLevelText";
+            string values = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','" + Escape(StaticData.wmsUserName) + "','" + Escape(shortLogText) + "','" + level.ToString() + "'";
 
             try
             {
@@ -39,11 +36,8 @@ namespace ZALRONIX
 
         public static bool Write(Level level, string shortText, string longText)
         {
-            string columns = null;
-            string values = null;
-
-            columns = "LogDate, LogUser, LogTextShort, LogTextLong, LogLevelText";
-            values = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','" + Escape(StaticData.wmsUserName) + "','" + Escape(shortText) + "','" + Escape(longText) + "','" + level.ToString() + "'";
+            string columns = "LogDate, LogUser, LogTextShort, LogTextLong, LogLevelText";
+            string values = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','" + Escape(StaticData.wmsUserName) + "','" + Escape(shortText) + "','" + Escape(longText) + "','" + level.ToString() + "'";
             
             try
             {
@@ -65,11 +59,8 @@ namespace ZALRONIX
 
         public static bool Write(Level level, string shortText, string longText, string optionalText)
         {
-            string columns = null;
-            string values = null;
-
-            columns = "LogDate, LogUser, LogTextShort, LogTextLong, LogTextOptional, LogLevelText";
-            values = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','" + Escape(StaticData.wmsUserName) + "','" + Escape(shortText) + "','" + Escape(longText) + "','" + Escape(optionalText) + "','" + level.ToString() + "'";
+            string columns = "LogDate, LogUser, LogTextShort, LogTextLong, LogTextOptional, LogLevelText";
+            string values = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','" + Escape(StaticData.wmsUserName) + "','" + Escape(shortText) + "','" + Escape(longText) + "','" + Escape(optionalText) + "','" + level.ToString() + "'";
 
             try
             {
