@@ -120,7 +120,7 @@ namespace ZALRONIX {
 				}
 
 				//set the providerString in staticdata
-				StaticData.providerString = SetProviderString(StaticData.DBType);
+				StaticData.providerString = GetProviderString(StaticData.DBType);
 			}
 			catch (Exception ex) {
 				System.Windows.Forms.MessageBox.Show("File " + StaticData.DBconfigFile + " could not be read!\nCan't start the application.\nPlease contact your administrator!\n\n" + ex.Message,
@@ -132,7 +132,7 @@ namespace ZALRONIX {
 		/// <summary>
 		/// An unknown or null type returns an empty provider string.
 		/// </summary>
-		public static string SetProviderString(string dbtype) {
+		public static string GetProviderString(string dbtype) {
 			string temp = string.Empty;
 			switch (dbtype) {
 				case "MSAccess":

@@ -10,7 +10,7 @@ namespace ZALRONIX.Tests
         [InlineData("MySQL", "")]
         public void ProviderStringFollowsTheDatabaseType(string dbType, string expected)
         {
-            Assert.Equal(expected, BootReadDBConfig.SetProviderString(dbType));
+            Assert.Equal(expected, BootReadDBConfig.GetProviderString(dbType));
         }
     }
 }
