@@ -55,7 +55,7 @@ namespace ZALRONIX
                     var uRole = (string)DB.reader["RoleName"];
                     var uIsActive = (string)DB.reader["UserIsActive"];
                     int uId = (int)DB.reader["UserDBID"];
-                    shortUserList.Add(((int)DB.reader["UserDBID"]), DB.reader["UserName"] as string);
+                    shortUserList.Add((int)DB.reader["UserDBID"], DB.reader["UserName"] as string);
                     loadedUser = new User(uName, uRole, uIsActive);
                     UserList.Add(uId, loadedUser);
                 }
@@ -69,7 +69,7 @@ namespace ZALRONIX
                     var uRole = (string)DB.mySQLreader["RoleName"];
                     var uIsActive = (string)DB.mySQLreader["UserIsActive"];
                     int uId = Convert.ToInt32(DB.mySQLreader["UserDBID"]);
-                    shortUserList.Add(((int)DB.mySQLreader["UserDBID"]), DB.mySQLreader["UserName"] as string);
+                    shortUserList.Add((int)DB.mySQLreader["UserDBID"], DB.mySQLreader["UserName"] as string);
                     loadedUser = new User(uName, uRole, uIsActive);
                     UserList.Add(uId, loadedUser);
                 }
@@ -88,7 +88,7 @@ namespace ZALRONIX
                 DB.reader = DB.cmd.ExecuteReader();
                 while (DB.reader.Read())
                 {
-                    rolesList.Add(((int)DB.reader["RoleDBID"]), DB.reader["RoleName"] as string);
+                    rolesList.Add((int)DB.reader["RoleDBID"], DB.reader["RoleName"] as string);
                 }
             }
             if (StaticData.DBType == "MySQL")
@@ -96,7 +96,7 @@ namespace ZALRONIX
                 DB.mySQLreader = DB.mySQLcmd.ExecuteReader();
                 while (DB.mySQLreader.Read())
                 {
-                    rolesList.Add(((int)DB.mySQLreader["RoleDBID"]), DB.mySQLreader["RoleName"] as string);
+                    rolesList.Add((int)DB.mySQLreader["RoleDBID"], DB.mySQLreader["RoleName"] as string);
                 }
             }
             DB.CloseReader();
