@@ -15,8 +15,8 @@ namespace ZALRONIX
     /// </summary>
     public partial class Login : Window
     {
-        int         pwCount;
         Dictionary<string, int> pwCounts = new Dictionary<string, int>();  // wrong passwords per user name
+        int         pwCount => pwCounts.GetValueOrDefault(TxtUserName.Text);
         bool        userFound;
         bool        pwMatch;
         public static bool updInProg = false;
@@ -56,8 +56,7 @@ namespace ZALRONIX
                         {
                             MessageBox.Show("Wrong password.\nPlease try again.", "ERROR", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                         }
-                        pwCount++;
-                        pwCounts[row.Key] = pwCount;
+                        pwCounts[row.Key] = pwCount + 1;
                         pwMatch = false;
                         PwdUserPassword.Clear();
                     }
@@ -104,7 +103,6 @@ namespace ZALRONIX
 
         private void TxtUserName_TextChanged(object sender, TextChangedEventArgs e)
         {
-            pwCount = pwCounts.GetValueOrDefault(TxtUserName.Text);
             userFound = false;
             DB.UserLogin.Clear();
             DB.GetUserData();
